@@ -1,0 +1,47 @@
+using UnityEngine;
+
+[RequireComponent(typeof(AudioSource))]
+public class ButtonScript : MonoBehaviour {
+
+	public GameObject[] targets;
+	private Animator anim;
+	private ButtonReceiver[] receivers;
+	private bool activated = false;
+
+	public AudioClip sound;
+	private AudioSource audioSource;
+
+	void Start()
+	{
+		anim = GetComponent<Animator>();
+		audioSource = GetComponent<AudioSource>();
+		// Receivers are looked up once. Targets without a ButtonReceiver give null entries, which
+		// the press loop skips.
+		receivers = new ButtonReceiver[targets.Length];
+
+		for(int i = 0; i < targets.Length; i++)
+		{
+			receivers[i] = targets[i].GetComponent<ButtonReceiver>();
+		}
+	}
+
+	void OnTriggerEnter2D(Collider2D other)
+	{
+		// The button is one-shot: activated is never reset.
+		if(!activated && other.tag == "Player")
+		{
+			activated = true;
+			anim.SetBool("buttonWasPressed", true);
+			audioSource.PlayOneShot(sound);
+
+			foreach(ButtonReceiver receiver in receivers)
+			{
+				if(receiver)
+				{
+					receiver.activate();
+				}
+			}
+
+		}
+	}
+}

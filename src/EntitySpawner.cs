@@ -1,0 +1,26 @@
+using UnityEngine;
+using System.Collections;
+
+public class EntitySpawner : MonoBehaviour {
+
+	public GameObject objectToSpawn;
+	public float timeIntervall;
+	public int amountToSpawn;
+
+	// Use this for initialization
+	void Start () {
+		StartCoroutine(spawnEnemies());
+	}
+
+	IEnumerator spawnEnemies()
+	{
+		// Spawning waits first, so nothing appears before the first interval. An amount of zero or
+		// less spawns nothing.
+		while(amountToSpawn > 0)
+		{
+			yield return new WaitForSeconds(timeIntervall);
+			Instantiate(objectToSpawn, transform.position, Quaternion.identity);
+			amountToSpawn--;
+		}
+	}
+}

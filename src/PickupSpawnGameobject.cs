@@ -1,0 +1,18 @@
+using UnityEngine;
+
+public class PickupSpawnGameobject : PickupBase {
+
+    [Header("Pickup related")]
+	public GameObject objectToSpawn;
+	public Vector3 position;
+	public bool relativeToPlayer;
+
+	public override void onActivated()
+	{
+		// position is world space, or an offset from the player when relativeToPlayer is set.
+		GameObject go = Instantiate(objectToSpawn, position, Quaternion.identity) as GameObject;
+		if(relativeToPlayer){
+			go.transform.position = PFGameHandler.instance.player.transform.position + position;
+		}
+	}
+}
