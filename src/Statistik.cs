@@ -214,7 +214,7 @@ public class Statistik
 	
 	/// <summary>
 	/// Resets counters through the fields, not the properties, so no event fires and no objective
-	/// is re-checked. Vehicles and police cars are not reset here.
+	/// is re-checked.
 	/// </summary>
 	public void OnLevelStart()
 	{
@@ -229,6 +229,8 @@ public class Statistik
 		damageTaken = 0;
 		hiddenFound = 0;
 		towersDestroyed = 0;
+		vehiclesDestroyed = 0;
+		policeCarsDestroyed = 0;
 		fellInWater = false;
 		startTime = Time.time;
 	}
