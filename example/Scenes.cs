@@ -1,4 +1,3 @@
-using System;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
@@ -276,7 +275,6 @@ public static class Scenes
         // The animator's transition into the complete screen takes a moment: the host shows the
         // panel on the next frame, once all objectives of the finishing kill are checked.
         ingameUI.ingameAnimator.OnParameter("TriggerComplete", () => completeRequested = true);
-        ingameUI.ingameAnimator.OnParameter("TriggerSideObjective", () => Console.WriteLine("  banner: " + ingameUI.textSideObjective.text));
         CompletePanel(ui.transform);
         ui.SetActive(true);
     }

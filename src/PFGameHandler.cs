@@ -97,8 +97,7 @@ public class PFGameHandler : MonoBehaviour {
         levelType = LEVELTYPE.LEVEL;
         PLAYERDAMAGE_MODIFIER = 0f;
         PLAYERDAMAGE_MULTIPLIER = 1f;
-        // A death in the last level turned these off.
-        PFInput.enabled = true;
+        // A death in the last level turned this off.
         SpawnParticleOnDestroy.shouldSpawnParticlesOnDeath = true;
 
         SceneManager.LoadScene(currentLevel.levelName);

@@ -3,8 +3,8 @@ using UnityEngine;
 
 /// <summary>
 /// Google Play Games: the achievement and leaderboard ids and the calls that report to them.
-/// Init makes Play Games the active social platform, which the cloud save reaches through
-/// Social.Active.
+/// When it starts it makes Play Games the active social platform, which the cloud save reaches
+/// through Social.Active.
 /// </summary>
 public class PluginGplay : MonoBehaviour
 {
@@ -29,7 +29,7 @@ public class PluginGplay : MonoBehaviour
     public const string leaderBoardOilDrums = "leaderboard_oil_drums";
     public const string leaderBoardCrates = "leaderboard_crates";
 
-    public void Init()
+    void Awake()
     {
         PlayGamesPlatform.Activate();
     }

@@ -30,7 +30,7 @@ public class PluginTests : GameTest
     static GPG_CloudSaveSystem BootCloud()
     {
         Boot();
-        new GameObject("Plugins").AddComponent<PluginGplay>().Init();
+        new GameObject("Plugins").AddComponent<PluginGplay>();
         return new GPG_CloudSaveSystem();
     }
 
