@@ -12,7 +12,7 @@ public class BulletEffectHandler : MonoBehaviour
     void Start()
     {
         // Start runs after the firing code has set the layer and the flag.
-        if (flagged || !PFGameHandler.instance || gameObject.layer != LayerMask.NameToLayer("BulletPlayer"))
+        if (flagged || gameObject.layer != LayerMask.NameToLayer("BulletPlayer"))
         {
             return;
         }

@@ -76,6 +76,10 @@ public class Death : MonoBehaviour
 		{
 			PFGameHandler.instance.statistikObject.PolicecarsDestroyed++;
 		}
+		else if(gameObject.tag == "Hidden")
+		{
+			PFGameHandler.instance.statistikObject.HiddenFound++;
+		}
 		
 		Destroy(gameObject);
 	}

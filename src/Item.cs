@@ -16,11 +16,11 @@ public abstract class Item : MonoBehaviour
     protected float cooldownCounter;
 
     /// <summary>
-    /// Reads the saved level here, since weapons use it in their own Awake; never below 1.
+    /// Reads the saved level here, since weapons use it in their own Awake.
     /// </summary>
     public virtual void Awake()
     {
-        level = Mathf.Max(1, SaveKeys.getItemLevel(this));
+        level = SaveKeys.getItemLevel(this);
     }
 
     public virtual void Update()

@@ -26,14 +26,4 @@ public class ItemModifications : MonoBehaviour
         modification.sprite = sprites[modification.parentModification];
         return modification;
     }
-
-    public void saveCurrentModification(ItemContainer.Modification modification)
-    {
-        PFSaveData data = PFSaveData.instance;
-        data.saveValue(key("parent"), modification.parentModification);
-        for (int i = 0; i < modification.rolledStats.Length; i++)
-            data.saveValue(key("stat" + i), modification.rolledStats[i]);
-        data.saveValue(key("piercing"), modification.piercing);
-        data.saveValue(key("bouncy"), modification.bouncy);
-    }
 }

@@ -7,7 +7,8 @@ using UnityEngine;
 
 /// <summary>
 /// Key/value save store for bool, int, long and float values. Values live in memory and reach the
-/// file under Application.persistentDataPath through writeDataToDisk; the file is read at start.
+/// file under Application.persistentDataPath through writeDataToDisk, which also runs when the app goes
+/// to the background; the file is read at start.
 /// File format: one "key TAB type TAB value" line per value, invariant culture.
 /// </summary>
 public class PFSaveData : MonoBehaviour {
@@ -33,8 +34,7 @@ public class PFSaveData : MonoBehaviour {
     }
 
     /// <summary>
-    /// An absent key gives default(T). A value saved as another number type is converted, so an
-    /// int read as float gives the same number.
+    /// An absent key gives default(T).
     /// </summary>
     public T getValue<T>(string key) {
         return getValue<T>(key, default(T));
@@ -45,17 +45,17 @@ public class PFSaveData : MonoBehaviour {
         if (!values.TryGetValue(key, out value)) {
             return def;
         }
-        if (value is T) {
-            return (T)value;
-        }
-        return (T)Convert.ChangeType(value, typeof(T), CultureInfo.InvariantCulture);
+        return (T)value;
     }
 
     public void saveValue<T>(string key, T value) {
-        if (typeName(value) == null) {
-            throw new ArgumentException("PFSaveData keeps only bool, int, long and float: " + key);
-        }
         values[key] = value;
+    }
+
+    void OnApplicationPause(bool pauseStatus) {
+        if (pauseStatus) {
+            writeDataToDisk();
+        }
     }
 
     public void writeDataToDisk() {
@@ -69,8 +69,7 @@ public class PFSaveData : MonoBehaviour {
     }
 
     /// <summary>
-    /// Replaces the values in memory with the file's. A missing file leaves the store empty; lines
-    /// that do not parse are skipped.
+    /// Replaces the values in memory with the file's. A missing file leaves the store empty.
     /// </summary>
     public void loadDataFromDisk() {
         values.Clear();
@@ -79,13 +78,7 @@ public class PFSaveData : MonoBehaviour {
         }
         foreach (string line in File.ReadAllLines(savePath)) {
             string[] parts = line.Split('\t');
-            if (parts.Length != 3) {
-                continue;
-            }
-            object value = parse(parts[1], parts[2]);
-            if (value != null) {
-                values[parts[0]] = value;
-            }
+            values[parts[0]] = parse(parts[1], parts[2]);
         }
     }
 
@@ -99,13 +92,11 @@ public class PFSaveData : MonoBehaviour {
 
     private static object parse(string type, string text) {
         CultureInfo ci = CultureInfo.InvariantCulture;
-        bool b; int i; long l; float f;
         switch (type) {
-            case "bool": if (bool.TryParse(text, out b)) return b; break;
-            case "int": if (int.TryParse(text, NumberStyles.Integer, ci, out i)) return i; break;
-            case "long": if (long.TryParse(text, NumberStyles.Integer, ci, out l)) return l; break;
-            case "float": if (float.TryParse(text, NumberStyles.Float, ci, out f)) return f; break;
+            case "bool": return bool.Parse(text);
+            case "int": return int.Parse(text, ci);
+            case "long": return long.Parse(text, ci);
+            default: return float.Parse(text, ci);
         }
-        return null;
     }
 }

@@ -72,6 +72,7 @@ public class PickupImproveStats : PickupBase
         if (add_cash != 0)
         {
             SaveKeys.addCash(add_cash);
+            PFGameHandler.instance.statistikObject.CashCollected += add_cash;
         }
         if (add_pixelcoins != 0)
         {

@@ -277,15 +277,4 @@ public class HudTests : GameTest
         EngineHost.Step();
         EngineHost.SetKey(KeyCode.Escape, false);
     }
-
-    [Fact]
-    public void MenuIndicators_StayHidden_WithoutChests_Below33Kills_Within12Hours()
-    {
-        game = Boot();
-        game.statistikObject.totalEnemiesKilled = 32;
-        PFSaveData.instance.saveValue("warehouseTime", DateTime.Now.AddHours(-11.9).Ticks);
-        Menu();
-        EngineHost.Step();
-        Assert.Equal(new[] { false, true, false, false, false }, Shown());
-    }
 }

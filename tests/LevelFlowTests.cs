@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Reflection;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -119,7 +118,7 @@ public class LevelFlowTests : GameTest
             (g => g.AddComponent<ObjectiveDestroyAllCars>(), l => l.vehicles = 2, s => s.VehiclesDestroyed++, "Cars 2/2"),
             (g => g.AddComponent<ObjectiveDestroyTower>(), l => l.towers = 2, s => s.TowersDestroyed++, "Towers: 2/2"),
             (g => g.AddComponent<ObjectiveKillBoss>(), l => l.bosses = 2, s => s.BossesKilled++, "Boss"),
-            (g => g.AddComponent<ObjectiveHidden>(), l => l.hidden = 2, s => s.HiddenFound++, "Hidden"),
+            (g => g.AddComponent<ObjectiveHidden>(), l => l.hidden = 2, s => Tagged("Hidden").GetComponent<Death>().Kill(), "Hidden"),
         };
         game.levelType = PFGameHandler.LEVELTYPE.LEVEL;
         foreach (var kind in kinds)
@@ -414,6 +413,7 @@ public class LevelFlowTests : GameTest
         SaveKeys.addCash(-20);
         SaveKeys.addPixelCoins(7);
         SaveKeys.addChest(1);
+        Assert.Equal(1, SaveKeys.getItemLevel(gun));
         SaveKeys.setItemLevel(gun, 3);
         SaveKeys.saveItemAmmo(gun, 12);
         PFSaveData.instance.saveValue("warehouseTime", 637000000000000001L);
@@ -427,21 +427,5 @@ public class LevelFlowTests : GameTest
             SaveKeys.getAmountChests(), SaveKeys.getItemLevel(gun), SaveKeys.getItemAmmo(gun) });
         Assert.Equal(637000000000000001L, PFSaveData.instance.getValue<long>("warehouseTime"));
         Assert.Equal(2f, again.globalDifficulty);
-    }
-
-    [Fact]
-    public void SaveData_DefaultsConversionsAndABadFile()
-    {
-        Assert.Equal(1, SaveKeys.getItemLevel(Gun("Knife")));
-        Assert.Equal(1f, PFSaveData.instance.getValue<float>("GUIScale", 1f));
-        PFSaveData.instance.saveValue("n", 3);
-        Assert.Equal(3f, PFSaveData.instance.getValue<float>("n"));
-        Assert.Throws<ArgumentException>(() => PFSaveData.instance.saveValue("s", "text"));
-
-        File.WriteAllText(PFSaveData.instance.savePath, "cash\tint\t5\nnonsense\nx\tfloat\tnot a number\n");
-        PFSaveData.instance.loadDataFromDisk();
-        Assert.Equal(5, SaveKeys.getCash());
-        Assert.Equal(-1f, PFSaveData.instance.getValue<float>("x", -1f));
-        Assert.Equal(0, PFSaveData.instance.getValue<int>("n"));
     }
 }

@@ -312,5 +312,7 @@ public class PickupTests : GameTest
         EngineHost.Run(.1f);
         Assert.InRange(Vector3.Distance(b.transform.position, player.transform.position), .6f, 1.2f);
         Assert.NotEqual(0, b.GetComponent<Rigidbody2D>().velocity.y);
+        EngineHost.Run(.2f);
+        Assert.True(b, "orbits through the floor");
     }
 }

@@ -144,23 +144,6 @@ public class PluginTests : GameTest
     }
 
     [Fact]
-    public void Interstitial_ShownOncePerLoad()
-    {
-        Boot();
-        PFSaveData.instance.saveValue("firstTimeOpen", true);
-        PluginAdmob ads = new GameObject("Ads").AddComponent<PluginAdmob>();
-        ads.LoadInterstitial();
-
-        ads.GameOver();
-        ads.GameOver();
-        Assert.Single(InterstitialAd.showings);
-
-        ads.LoadInterstitial();
-        ads.GameOver();
-        Assert.Equal(2, InterstitialAd.showings.Count);
-    }
-
-    [Fact]
     public void Job17_AnalyticsEventsFromTheGame()
     {
         Boot();

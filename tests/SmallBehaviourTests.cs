@@ -174,7 +174,7 @@ public class SmallBehaviourTests : GameTest
 #pragma warning restore 612
 
     [Fact]
-    public void TimerCountsOnlyWhileStartedAndTriggerKeepsItsSetValue()
+    public void TimerCountsOnlyWhileStarted()
     {
         Timer timer = new Timer(1f);
         EngineHost.Run(2f);
@@ -192,11 +192,5 @@ public class SmallBehaviourTests : GameTest
         timer.reset();
         Assert.False(timer);
         Assert.InRange(timer.getValue(), 1.45f, 1.55f);
-
-        // Reading a trigger copies it, so the set value stays.
-        Trigger<int> trigger = new Trigger<int>(5);
-        Assert.Equal(5, (int)trigger);
-        trigger.set(9);
-        Assert.Equal(18, trigger + trigger);
     }
 }

@@ -277,8 +277,10 @@ public class WeaponTests : GameTest
         ItemContainer container = menu.AddComponent<ItemContainer>();
         container.baseModifications = new[] { new ItemContainer.BaseModification { maxAmmoPerc = 2, maxDMGPerc = 3 } };
         menu.AddComponent<MainUIHandler>().itemContainer = container;
-        rifle.GetComponent<ItemModifications>().saveCurrentModification(
-            new ItemContainer.Modification { rolledStats = new[] { .5f, 1, 0, 0, 0 }, piercing = 2, bouncy = 1 });
+        PFSaveData.instance.saveValue("itemModification_rifle_stat0", .5f);
+        PFSaveData.instance.saveValue("itemModification_rifle_stat1", 1f);
+        PFSaveData.instance.saveValue("itemModification_rifle_piercing", 2);
+        PFSaveData.instance.saveValue("itemModification_rifle_bouncy", 1);
         SaveKeys.saveItemAmmo(rifle, 7);
         LoadoutInfos loadout = new GameObject("Loadout").AddComponent<LoadoutInfos>();
         loadout.primaryWeapon = rifle;

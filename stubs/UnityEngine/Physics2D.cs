@@ -193,11 +193,11 @@ namespace UnityEngine
 
     public struct LayerMask
     {
-        // The project's layer table: Unity's built-in layers, then the game's from 8 on.
+        // The project's layer table: Unity's built-in layers, then the game's from 8 on (StaticCollision at 8).
         static readonly string[] names =
         {
             "Default", "TransparentFX", "Ignore Raycast", "", "Water", "UI", "", "",
-            "Player", "Enemy", "BulletPlayer", "BulletEnemy", "StaticCollision", "DynamicCollision"
+            "StaticCollision", "Player", "Enemy", "BulletPlayer", "BulletEnemy", "DynamicCollision"
         };
 
         [SerializeField] int m_Mask;
