@@ -126,9 +126,9 @@ public class BossMegagunMan : MonoBehaviour {
 
 			if (shootingPhaseTime < 0)
 			{
-				// If the throw would fire within the shoot duration plus 0.5 s, it is delayed by
-				// one more interval.
-				if (throwingPhaseTime < timePhaseShoot + 0.5f)
+				// If the throw would fire within the 1.6 s warning, the shoot duration and 0.5 s,
+				// it is delayed by one more interval.
+				if (throwingPhaseTime < timePhaseShoot + 1.6f + 0.5f)
 				{
 					throwingPhaseTime += intervallPhaseThrowing;
 				}
@@ -250,10 +250,10 @@ public class BossMegagunMan : MonoBehaviour {
 
 		projectile.gameObject.layer = LayerMask.NameToLayer("BulletEnemy");
 		float factor = UnityEngine.Random.Range(-sprayValue, sprayValue);
-		// The base direction (-1, factor) is turned into world space, so the bullet follows facing
-		// and rotation, and is normalised to speed 20. factor stays within plus or minus
-		// sprayValue.
-		projectile.GetComponent<Rigidbody2D>().velocity = (Vector2)transform.TransformDirection(new Vector3(-1, factor)).normalized*20;
+		// The base direction (-1, factor) is turned into world space with the scale, so the bullet
+		// follows facing and rotation, and is normalised to speed 20. factor stays within plus or
+		// minus sprayValue.
+		projectile.GetComponent<Rigidbody2D>().velocity = (Vector2)transform.TransformVector(new Vector3(-1, factor)).normalized*20;
 		projectile.GetComponent<Bullet>().damage = bulletDamage;
 		projectile.GetComponent<Bullet>().maxDistance = 15;
 

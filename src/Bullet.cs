@@ -109,7 +109,8 @@ public class Bullet : MonoBehaviour {
     {
         float bulletDamage = this.damage;
         // Pierces only when the hit object's layer is in pierceLayers and pierces remain.
-        if (((1 << (coll.gameObject.layer)) & pierceLayers) != 0  && pierceCounter < timesToPierce)
+        bool pierces = ((1 << (coll.gameObject.layer)) & pierceLayers) != 0  && pierceCounter < timesToPierce;
+        if (pierces)
         {
             pierceCounter++;
             // Ignoring the collider and restoring the stored velocity lets the bullet pass
@@ -164,9 +165,9 @@ public class Bullet : MonoBehaviour {
 				    }
 				}
 			}
-			// Repeats the pierce test after pierceCounter was incremented, so the last allowed
-			// pierce counts as a non-pierce and destroys the bullet.
-			if (!(((1 << (coll.gameObject.layer)) & pierceLayers) != 0  && pierceCounter < timesToPierce))
+			// Uses the pierce test made before pierceCounter was incremented, so the last allowed
+			// pierce still passes through.
+			if (!pierces)
 			{
                 if(!explosive)
 				    GameObject.Destroy(this.gameObject);

@@ -112,11 +112,6 @@ public class Death : MonoBehaviour
 	{
 		hitpointsScript = GetComponent<Hitpoints>();
 
-		if(hitpointsScript)
-		{
-			hitpointsScript.HitEvent += OnHit;
-		}
-
 		coll = GetComponent<Collider2D>();
 		sprite = GetComponent<SpriteRenderer>();
 		rb2d = GetComponent<Rigidbody2D>();
@@ -135,6 +130,11 @@ public class Death : MonoBehaviour
 
 	public void OnEnable()
 	{
+		if(hitpointsScript)
+		{
+			hitpointsScript.HitEvent += OnHit;
+		}
+
 		if(timeToLive > 0f)
 		{
 			// Re-enabling restarts the lifetime countdown.

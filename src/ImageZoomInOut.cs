@@ -26,9 +26,9 @@ public class ImageZoomInOut : MonoBehaviour {
         float size = minSize;
 	    while(true)
         {
-            // The cosine runs from -1 to 1, so the scale spans minSize-(max-min) up to maxSize.
-            // Example: min 1, max 1.2 gives 0.8 to 1.2.
-            size = minSize + (Mathf.Cos(Time.time*speed)*(maxSize - minSize));
+            // The cosine is moved from -1..1 to 0..1, so the scale spans minSize up to maxSize.
+            // Example: min 1, max 1.2 gives 1 to 1.2.
+            size = minSize + ((Mathf.Cos(Time.time*speed) + 1) / 2 * (maxSize - minSize));
             this.transform.localScale = (Vector3.one*size);
             
             yield return null;

@@ -74,7 +74,9 @@ public class LevelInfo : MonoBehaviour {
             mainObjective = objectives[0];            
             if (objectives.Length > 1) {                
                 sideObjective1 = objectives[1];
-                sideObjective2 = objectives[2];
+                if (objectives.Length > 2) {
+                    sideObjective2 = objectives[2];
+                }
             }
         }
         loadLevelInfos();

@@ -49,7 +49,8 @@ public class LevelInfoHandler : UIBase {
         setStarImages(info.getStars());
         mainObjective.text = info.mainObjective.getDisplayName();
         cashMainObjective.text = info.mainObjective.Reward + "$";
-        // Side objective texts are written only when the objective exists.
+        // Side objective texts are cleared, then written only when the objective exists.
+        sideObjective1.text = cashSideObjective1.text = sideObjective2.text = cashSideObjective2.text = string.Empty;
         if (info.sideObjective1) {  //if side objectives exist, set them
             sideObjective1.text = info.sideObjective1.getDisplayName();
             cashSideObjective1.text = info.sideObjective1.Reward + "$";
@@ -59,16 +60,16 @@ public class LevelInfoHandler : UIBase {
             sideObjective2.text = info.sideObjective2.getDisplayName();
             cashSideObjective2.text = info.sideObjective2.Reward + "$";
         }
-        // Legacy levels (world 6) hide side rewards and stars 2 and 3 and overwrite the side
-        // objective texts with a notice.
+        // Legacy levels (world 6) hide side rewards, stars 2 and 3 and the extra objectives text
+        // and overwrite the side objective texts with a notice.
         cashSideObjective1.gameObject.SetActive(info.worldID != 6);
         cashSideObjective2.gameObject.SetActive(info.worldID != 6);
         star2.gameObject.SetActive(info.worldID != 6);
         star3.gameObject.SetActive(info.worldID != 6);
+        txtExtraObjectives.gameObject.SetActive(info.worldID != 6);
         if (info.worldID == 6) {
             sideObjective1.text = "Legacy levels do not have";
             sideObjective2.text = "side objectives!";
-            txtExtraObjectives.text = string.Empty;
         }
 
         // The warning appears only while the player has fewer total stars than required. The

@@ -54,7 +54,7 @@ public class LootBox : MonoBehaviour
 				GameObject gO = Instantiate(oSpawn.objectToSpawn,
 				                            transform.position, Quaternion.Euler(0,0,UnityEngine.Random.Range(0f,360f))) as GameObject;
 				// The int ranges give x in -2..1 and y 0 or 1 before scaling.
-				gO.GetComponent<Rigidbody2D>().AddForce(new Vector2(UnityEngine.Random.Range(-2,2),UnityEngine.Random.Range(0,2)* explosionStrength), ForceMode2D.Impulse);
+				gO.GetComponent<Rigidbody2D>().AddForce(new Vector2(UnityEngine.Random.Range(-2,2),UnityEngine.Random.Range(0,2))* explosionStrength, ForceMode2D.Impulse);
 			}
 		}
 	}

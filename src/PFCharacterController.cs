@@ -72,9 +72,9 @@ public abstract class PFCharacterController : MonoBehaviour {
         {
             currentWeapon.Interact(movementComponent);
         }
-        if(wantUseItem())
+        if(wantUseItem() && item)
         {
-            // Needs an item in the slot; an empty itemSlot leaves item null.
+            // An empty itemSlot leaves item null, so nothing is used.
             item.Interact(movementComponent);
         }
 

@@ -7,8 +7,7 @@ public class PickupTheSpiral : PickupBaseBullet
 
     public override void onActivatedBullet(SpriteAfterTickChanger sprite, Bullet bullet, GameObject obj)
     {
-        // sprite is not null-checked before changeSprite here.
-        if (newSprite)
+        if (newSprite && sprite)
         {
             sprite.changeSprite(newSprite);
         }
@@ -16,7 +15,7 @@ public class PickupTheSpiral : PickupBaseBullet
         // grows fivefold.
         bullet.timesToPierce = 100;
         bullet.timesToBounce = 0;
-        bullet.pierceLayers = 1 << LayerMask.GetMask("StaticCollision") + 8;
+        bullet.pierceLayers = LayerMask.GetMask("StaticCollision");
         bullet.maxDistance *= 5;
         StartCoroutine(doSpiral(bullet.transform));
     }

@@ -12,7 +12,8 @@ public class RoteteInMoveDirection : MonoBehaviour {
 	
 	void Update () {
 		Vector2 velocityDirection = this.rb2d.velocity.normalized;
-		// Points the local x axis along the velocity; zero velocity gives a zero direction.
-		this.transform.right = velocityDirection;
+		// Points the local x axis along the velocity; at rest the heading is kept.
+		if (velocityDirection != Vector2.zero)
+			this.transform.right = velocityDirection;
 	}
 }

@@ -35,7 +35,10 @@ public class TileScriptTest : MonoBehaviour {
 
 	protected virtual void updateMesh()
 	{
-		// A new mesh is created on each call and hidden from the scene and from saving.
+		// A new mesh replaces the previous one on each call and is hidden from the scene and from
+		// saving.
+		if(mesh)
+			DestroyImmediate(mesh);
 		mesh = new Mesh();
 		mesh.hideFlags = HideFlags.HideAndDontSave;
 

@@ -34,6 +34,8 @@ public class TileScriptTestAnimated : TileScriptTest
 
 	protected override void updateMesh()
 	{
+		if(mesh)
+			DestroyImmediate(mesh);
 		mesh = new Mesh();
 		mesh.hideFlags = HideFlags.HideAndDontSave;
 
@@ -52,6 +54,13 @@ public class TileScriptTestAnimated : TileScriptTest
 			for(int i = 0; i < uv.Length; i++)
 			{
 				uv[i] = scale * new Vector4(uv[i].x / amountFrames + currentFrame * currentScale , uv[i].y, 1, 1);
+			}
+		}
+		else
+		{
+			for(int i = 0; i < uv.Length; i++)
+			{
+				uv[i] = new Vector2((uv[i].x + currentFrame) / amountFrames, uv[i].y);
 			}
 		}
 		

@@ -75,11 +75,9 @@ public abstract class Weapon : Item
     // shakes screen. Very hand.
     protected virtual void shakeScreen()
     {
-        // The first call only caches the camera script and does not shake; shaking starts from the
-        // second call.
+        // The first call caches the camera script, and every call shakes.
         if (!cameraScript)
             cameraScript = Camera.main.GetComponent<CameraFollow>();
-        else
-            cameraScript.shakeCamera(.125f, 0.075f);
+        cameraScript.shakeCamera(.125f, 0.075f);
     }
 }

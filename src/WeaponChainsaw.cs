@@ -234,8 +234,7 @@ public class WeaponChainsaw : Weapon
             if (enemyCollider2) enemyCollider2.enabled = false;
 
 
-            // Throws if the enemy has no BoxCollider2D, unlike the guarded lookups above.
-            enemyOn.GetComponent<BoxCollider2D>().enabled = false;
+            if (enemyOn.GetComponent<BoxCollider2D>()) enemyOn.GetComponent<BoxCollider2D>().enabled = false;
         }
     }
 

@@ -173,7 +173,8 @@ public class WeaponLaser : Weapon
 
         audioSource.Stop();
         audioSource.loop = false;
-        //energy will be refilled
+        //energy will be refilled, by one refill at a time
+        CancelInvoke("increaseEnergy");
         InvokeRepeating("increaseEnergy", 0, energyIncreaseSpeed);
         // Always false here since hasAmmo returns true, so overheat is never set by this path.
         if (!hasAmmo())

@@ -210,6 +210,8 @@ public class CharacterTests : GameTest, IDisposable
         EngineHost.Run(0.5f);
         Assert.Equal(0.4f, hp.hitpoints, 3);
         ParticleSystem splatter = GameObject.Find("Blood(Clone)").GetComponent<ParticleSystem>();
+        enemy.SetActive(false);
+        enemy.SetActive(true);
 
         Shoot(0.6f);
         EngineHost.Run(0.5f);
@@ -312,7 +314,9 @@ public class CharacterTests : GameTest, IDisposable
         GameObject frame;
         BossHPBar bar = Hud<BossHPBar>(out frame);
         bar.textName = new GameObject("Name").AddComponent<Text>();
-        GameObject boss = Make("Megagun", 8, 0.5f);
+        // On the player's left, flipped by its scale to face him.
+        GameObject boss = Make("Megagun", -8, 0.5f);
+        boss.transform.localScale = new Vector3(-1, 1, 1);
         boss.AddComponent<SpriteRenderer>();
         boss.AddComponent<AudioSource>();
         Hitpoints hp = boss.AddComponent<Hitpoints>();
@@ -338,7 +342,7 @@ public class CharacterTests : GameTest, IDisposable
         hp.ApplyDamage(50, null);
         EngineHost.Step();
         Assert.Equal(50f, ((RectTransform)bar.transform).sizeDelta.x, 2);
-        player.transform.position = new Vector3(-20, 0.5f, 0);
+        player.transform.position = new Vector3(20, 0.5f, 0);
         EngineHost.Step();
         Assert.False(frame.activeSelf);
     }

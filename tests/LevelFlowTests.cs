@@ -210,6 +210,7 @@ public class LevelFlowTests : GameTest
         go.transform.SetParent(map);
         go.AddComponent<Button>();
         go.AddComponent<ObjectiveKillAllEnemies>();
+        go.AddComponent<ObjectiveNoDamage>();
         GameObject path = new GameObject("Path");
         path.transform.SetParent(go.transform);
         path.AddComponent<PathToLevels>();

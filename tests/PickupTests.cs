@@ -44,7 +44,7 @@ public class PickupTests : GameTest
     // A pistol in both slots, grenades as the item and the ammo HUD that shows them.
     void Arm()
     {
-        new GameObject("Camera") { tag = "MainCamera" }.AddComponent<Camera>();
+        TestScene.Camera();
         UIAmmoHandler hud = Ui<UIAmmoHandler>();
         hud.ammoPrimary = hud.ammoSecondary = hud.amountItem = hud.switchingWeaponText = Ui<Text>();
         hud.imgPrimary = hud.imgSecondary = hud.imgItem = Ui<Image>();
@@ -256,6 +256,7 @@ public class PickupTests : GameTest
         GameObject enemy = TestScene.Enemy(new Vector2(4, 0));
         Hitpoints enemyHp = enemy.GetComponent<Hitpoints>();
         enemyHp.hitpoints = 100;
+        TestScene.Enemy(new Vector2(7, 0));
         Take<PickupPiercingBullet>();
         Take<PickupStatusEffect>(p => { p.poison = true; p.percentage = 1; p.spriteToChangeTo = art; });
 
@@ -264,9 +265,11 @@ public class PickupTests : GameTest
         Assert.Equal(3, b.timesToPierce);
         Assert.True(b.GetComponent<BulletStatusEffect>().poison);
         Assert.Same(art, b.GetComponent<SpriteRenderer>().sprite);
-        EngineHost.Run(.5f);
+        // The first enemy takes two of the three pierces, as it is hit again when its collision
+        // returns; the second takes the last one.
+        EngineHost.Run(.8f);
         float hit = enemyHp.hitpoints;
-        Assert.True(b && hit < 100, "pierces the enemy");
+        Assert.True(b && hit < 100, "its last pierce passes the second enemy");
         EngineHost.Run(1.5f);
         Assert.True(enemyHp.hitpoints < hit, "poisoned");
 
@@ -307,6 +310,7 @@ public class PickupTests : GameTest
         Assert.False(PickupTrippleShot.active);
         Take<PickupTheSpiral>(p => p.newSprite = art);
         Take<PickupTheWave>();
+        Object.DestroyImmediate(bullet.GetComponent<SpriteAfterTickChanger>());
         b = Shoot();
         Assert.Equal(100, b.timesToPierce);
         EngineHost.Run(.1f);

@@ -88,6 +88,9 @@ public class SmallBehaviourTests : GameTest
         holder.position = Vector3.zero;
         Assert.Equal(new Vector3(4, 3, 0), loose.transform.position);
         Assert.True((arrow.transform.right - Vector3.up).magnitude < 1e-3f);
+        arrow.velocity = Vector2.zero;
+        EngineHost.Step();
+        Assert.True((arrow.transform.right - Vector3.up).magnitude < 1e-3f, "keeps its heading at rest");
         Assert.InRange(mark.transform.position.y, 0.28f, 0.32f);
         Assert.True(Vector2.Distance(nearLoot.position, new Vector2(0, 1)) < 2.6f);
         Assert.Equal(new Vector2(-30, 5), farLoot.position);
@@ -143,7 +146,7 @@ public class SmallBehaviourTests : GameTest
             float angle = rotate.transform.localEulerAngles.z;
             angleTop = Mathf.Max(angleTop, angle);
             if (angleTop > 29.9f) angleLow = Mathf.Min(angleLow, angle);
-            Assert.Equal(1 + Mathf.Cos(Time.time * 2) * 0.2f, zoom.transform.localScale.x, 4);
+            Assert.Equal(1 + (Mathf.Cos(Time.time * 2) + 1) / 2 * (1.2f - 1), zoom.transform.localScale.x, 4);
         }
         Assert.InRange(top, 1.2f, 1.25f);
         Assert.InRange(low, 0.65f, 0.7f);

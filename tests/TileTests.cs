@@ -60,9 +60,11 @@ public class TileTests : GameTest
         });
         Assert.Equal(0.125f, MeshOf(water).vertices[1].x);
         Assert.Equal(new[] { 0f, 0.5f }, MeshOf(water).uv.Take(2).Select(u => u.x));
+        Mesh before = MeshOf(water);
         EngineHost.Run(0.75f);
         Assert.Equal(1, water.currentFrame);
         Assert.Equal(new[] { 0.25f, 0.75f }, MeshOf(water).uv.Take(2).Select(u => u.x));
+        Assert.True(before == null, "the replaced mesh is destroyed");
     }
 
     [Fact]
@@ -82,6 +84,18 @@ public class TileTests : GameTest
         // Without canTile the mesh keeps the sprite's own UVs.
         var stretched = Make<TileScriptTest>(Vector3.one, t => { t.sprite = half; t.canTile = false; }, parent.transform);
         Assert.Equal(half.uv, MeshOf(stretched).uv);
+
+        // An animated strip of 4 frames without canTile shows one frame, the next after an interval.
+        var strip4 = Make<TileScriptTestAnimated>(Vector3.one, t =>
+        {
+            t.sprite = MakeSprite(32);
+            t.canTile = false;
+            t.amountFrames = 4;
+            t.updateInterval = 0.5f;
+        }, parent.transform);
+        Assert.Equal(new[] { 0f, 0.25f }, MeshOf(strip4).uv.Take(2).Select(u => u.x));
+        EngineHost.Run(0.75f);
+        Assert.Equal(new[] { 0.25f, 0.5f }, MeshOf(strip4).uv.Take(2).Select(u => u.x));
     }
 
     [Fact]

@@ -127,7 +127,7 @@ public class WeaponTests : GameTest
     PFPlayerController Level()
     {
         Boot();
-        new GameObject("Camera") { tag = "MainCamera" }.AddComponent<Camera>();
+        TestScene.Camera();
         new GameObject("Impacts").AddComponent<PFImpactHandler>();
         TestScene.Ground(new Vector2(0, -1), new Vector2(40, 1));
         hud = new GameObject("Hud").AddComponent<UIAmmoHandler>();
@@ -228,11 +228,15 @@ public class WeaponTests : GameTest
         PFPlayerController player = Level();
         ((WeaponBullet)player.primarySlot).fullAuto = false;
         player.secondarySlot = Make("minigun");
+        player.itemSlot = null;
         EngineHost.Step();
         Hold("Shoot", 1);
         Assert.Equal(49, ((WeaponBullet)player.getPrimaryWeapon()).Ammo);
 
+        // Without an item the item button does nothing, and a switch in the same frame still happens.
+        PFInput.setButtonState("Item", true);
         Press("Switch");
+        PFInput.setButtonState("Item", false);
         WeaponBullet minigun = (WeaponBullet)player.getSecondaryWeapon();
         Hold("Shoot", .3f);
         Hold("Shoot", .3f);

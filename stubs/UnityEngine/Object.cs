@@ -30,6 +30,7 @@ namespace UnityEngine
         public override string ToString() => name + " (" + GetType().Name + ")";
 
         public static void Destroy(Object obj) => Destroy(obj, 0f);
+        public static void DestroyImmediate(Object obj) => EngineHost.DestroyNow(obj, true);
         public static void Destroy(Object obj, float t)
         {
             if (IsNull(obj)) return;

@@ -84,6 +84,7 @@ namespace UnityEngine
             return new Vector3(Div(local.x, localScale_.x), Div(local.y, localScale_.y), Div(local.z, localScale_.z));
         }
         public Vector3 TransformDirection(Vector3 d) => rotation * d;
+        public Vector3 TransformVector(Vector3 v) => TransformPoint(v) - TransformPoint(Vector3.zero);
 
         public void Translate(Vector3 t, Space relativeTo = Space.Self) =>
             position += relativeTo == Space.Self ? TransformDirection(t) : t;
