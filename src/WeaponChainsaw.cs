@@ -234,7 +234,7 @@ public class WeaponChainsaw : Weapon
             if (enemyCollider2) enemyCollider2.enabled = false;
 
 
-            if (enemyOn.GetComponent<BoxCollider2D>()) enemyOn.GetComponent<BoxCollider2D>().enabled = false;
+            if (enemyCollider2) enemyCollider2.enabled = false;
         }
     }
 
