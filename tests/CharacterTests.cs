@@ -5,7 +5,7 @@ using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using Xunit;
 
-// Jobs 3 (control the player), 5 (damage and death), 7 (bosses) and the rules they rest on.
+// Controlling the player, damage and death, bosses, and the rules they rest on.
 public class CharacterTests : GameTest, IDisposable
 {
     // PFInput is static: no held button or disabled input may leak out.
@@ -65,7 +65,7 @@ public class CharacterTests : GameTest, IDisposable
     static int Count(string prefix) => UnityEngine.Object.FindObjectsOfType<Rigidbody2D>().Count(r => r.name.StartsWith(prefix));
 
     [Fact]
-    public void Job3_HoldingRightAndJumpMovesAndLiftsThePlayer_CameraFollows()
+    public void HoldingRightAndJumpMovesAndLiftsThePlayer_CameraFollows()
     {
         PFPlayerController player = Level();
         IngameButton right = new GameObject("Right").AddComponent<IngameButton>();
@@ -189,7 +189,7 @@ public class CharacterTests : GameTest, IDisposable
     }
 
     [Fact]
-    public void Job5_BulletsKill_DeathCounts_Blood_Unparent_TimeToLive()
+    public void BulletsKill_DeathCounts_Blood_Unparent_TimeToLive()
     {
         Level(-20);
         GameObject enemy = TestScene.Enemy(new Vector2(0, 0.5f));
@@ -306,7 +306,7 @@ public class CharacterTests : GameTest, IDisposable
     }
 
     [Fact]
-    public void Job7_MegagunManOnNearPlayer_ShowsBar_ShootsThenThrows()
+    public void MegagunManOnNearPlayer_ShowsBar_ShootsThenThrows()
     {
         PFPlayerController player = Level();
         player.GetComponent<Hitpoints>().hitpoints = 20;

@@ -10,7 +10,7 @@ using Object = UnityEngine.Object;
 #pragma warning disable 612, 618 // LoadoutHandler is marked obsolete
 
 /// <summary>
-/// Job 8: the in-game HUD; job 13: the menu's indicators and windows.
+/// The in-game HUD, and the menu's indicators and windows.
 /// </summary>
 public class HudTests : GameTest
 {

@@ -7,7 +7,7 @@ using UnityEngine.UI;
 using Xunit;
 
 /// <summary>
-/// Objectives (job 2), the world map (9), hard mode (10), statistics and unlocks (11), save data (14).
+/// Objectives, the world map, hard mode, statistics and unlocks, and save data.
 /// </summary>
 public class LevelFlowTests : GameTest
 {
@@ -74,7 +74,7 @@ public class LevelFlowTests : GameTest
     }
 
     [Fact]
-    public void Job2_StartedLevelCompletesItsObjectivesByTheirRules()
+    public void StartedLevelCompletesItsObjectivesByTheirRules()
     {
         GameObject go = new GameObject("Node");
         ObjectiveHostages main = go.AddComponent<ObjectiveHostages>();
@@ -232,7 +232,7 @@ public class LevelFlowTests : GameTest
     static Color Marker(LevelInfo info) => info.transform.GetChild(1).GetComponent<Image>().color;
 
     [Fact]
-    public void Job9_MapShowsProgressAndTheLevelPanel()
+    public void MapShowsProgressAndTheLevelPanel()
     {
         new GameObject("MainUI").AddComponent<MainUIHandler>();
         PFSaveData.instance.saveValue("lvlLevel1_stars", 2);
@@ -320,7 +320,7 @@ public class LevelFlowTests : GameTest
     }
 
     [Fact]
-    public void Job10_HardModeStepsSavesAndToughensTheLevel()
+    public void HardModeStepsSavesAndToughensTheLevel()
     {
         HardmoreUI ui = Ui<HardmoreUI>();
         ui.spritesDifficulty = new Sprite[3];
@@ -351,7 +351,7 @@ public class LevelFlowTests : GameTest
     }
 
     [Fact]
-    public void Job11_LevelCountersByTagAddUpToTotalsThatUnlock()
+    public void LevelCountersByTagAddUpToTotalsThatUnlock()
     {
         GameObject go = new GameObject("Node");
         go.AddComponent<ObjectiveKillBoss>();
@@ -407,7 +407,7 @@ public class LevelFlowTests : GameTest
     }
 
     [Fact]
-    public void Job14_SaveDataAndKeysSurviveARestart()
+    public void SaveDataAndKeysSurviveARestart()
     {
         WeaponBullet gun = Gun("Gun");
         SaveKeys.addCash(50);

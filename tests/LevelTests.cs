@@ -3,7 +3,7 @@ using UnityEngine.UI;
 using Xunit;
 
 /// <summary>
-/// Job 1: a level played from the map's level panel to the complete screen and back to the map, in
+/// A level played from the map's level panel to the complete screen and back to the map, in
 /// the start's own scenes.
 /// </summary>
 public class LevelTests : GameTest
@@ -57,7 +57,7 @@ public class LevelTests : GameTest
     }
 
     [Fact]
-    public void Job1_ALevelIsPlayedFromThePanelToTheCompleteScreenAndBackToTheMap()
+    public void ALevelIsPlayedFromThePanelToTheCompleteScreenAndBackToTheMap()
     {
         Assert.Equal(new[] { Color.yellow, Color.red }, new[] { Marker(0), Marker(1) });
         Assert.Equal("0/6", Scenes.starCount.text);

@@ -3,7 +3,7 @@ using UnityEngine.UI;
 using Xunit;
 
 /// <summary>
-/// Job 6: pickups lying in a level are taken by the player touching them; each changes the player,
+/// Pickups lying in a level are taken by the player touching them; each changes the player,
 /// the time or the player's next bullets until it ends, and the in-game banner shows it.
 /// </summary>
 public class PickupTests : GameTest

@@ -8,8 +8,8 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Jobs 11 (achievements and leaderboards), 15 (cloud save), 16 (interstitial at game over),
-/// 17 (analytics) and 18 (social page) through the game's plug-in classes.
+/// Achievements and leaderboards, cloud save, the interstitial at game over, analytics and the
+/// social page, through the game's plug-in classes.
 /// </summary>
 public class PluginTests : GameTest
 {
@@ -35,7 +35,7 @@ public class PluginTests : GameTest
     }
 
     [Fact]
-    public void Job11_LevelValuesReachAchievementsAndLeaderboards()
+    public void LevelValuesReachAchievementsAndLeaderboards()
     {
         Statistik stats = Boot().statistikObject;
         stats.OnLevelStart();
@@ -56,7 +56,7 @@ public class PluginTests : GameTest
     }
 
     [Fact]
-    public void Job15_SaveToSlotOneAndLoadItBack()
+    public void SaveToSlotOneAndLoadItBack()
     {
         GPG_CloudSaveSystem cloud = BootCloud();
         PFSaveData.instance.saveValue(Key, 42);
@@ -129,7 +129,7 @@ public class PluginTests : GameTest
     }
 
     [Fact]
-    public void Job16_InterstitialAtGameOverOnlyAfterTheTutorial()
+    public void InterstitialAtGameOverOnlyAfterTheTutorial()
     {
         Boot();
         PluginAdmob ads = new GameObject("Ads").AddComponent<PluginAdmob>();
@@ -144,7 +144,7 @@ public class PluginTests : GameTest
     }
 
     [Fact]
-    public void Job17_AnalyticsEventsFromTheGame()
+    public void AnalyticsEventsFromTheGame()
     {
         Boot();
         string payload = "{\"json\":\"order-1\",\"signature\":\"sig-1\"}";
@@ -164,7 +164,7 @@ public class PluginTests : GameTest
     }
 
     [Fact]
-    public void Job18_SocialPageOpensInTheBrowserWithoutTheApp()
+    public void SocialPageOpensInTheBrowserWithoutTheApp()
     {
         new GameObject("Facebook").AddComponent<PluginFacebook>().OpenPage();
 

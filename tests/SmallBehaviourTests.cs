@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>Job 20: the small behaviours, timers and triggers.</summary>
+/// <summary>The small behaviours, timers and triggers.</summary>
 public class SmallBehaviourTests : GameTest
 {
     class CountingReceiver : ButtonReceiver

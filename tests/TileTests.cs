@@ -4,7 +4,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Job 19: tiled sprites and meshes (TileScript, TileScriptTest, TileScriptTestAnimated).
+/// Tiled sprites and meshes (TileScript, TileScriptTest, TileScriptTestAnimated).
 /// </summary>
 public class TileTests : GameTest
 {

@@ -4,7 +4,7 @@ using UnityEngine;
 using Xunit;
 using Object = UnityEngine.Object;
 
-/// <summary>Job 12: the warehouse bonus round: crates, loot, the timer and the payout.</summary>
+/// <summary>The warehouse bonus round: crates, loot, the timer and the payout.</summary>
 public class WarehouseTests : GameTest
 {
     PFPlayerController player;

@@ -4,7 +4,7 @@ using UnityEngine.UI;
 using Xunit;
 
 /// <summary>
-/// Job 4: the player's weapons fire from the player and hurt what they hit; damage, ammo, switching,
+/// The player's weapons fire from the player and hurt what they hit; damage, ammo, switching,
 /// the loadout and the HUD that shows it.
 /// </summary>
 public class WeaponTests : GameTest
