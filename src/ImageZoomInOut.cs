@@ -12,7 +12,7 @@ public class ImageZoomInOut : MonoBehaviour {
         // Scale is reset on enable and disable, so an interrupted pulse never leaves the image
         // stuck at a stray size.
         this.transform.localScale = Vector3.one;
-        StartCoroutine(irator());
+        StartCoroutine(pulse());
     }
 
     void OnDisable()
@@ -21,7 +21,7 @@ public class ImageZoomInOut : MonoBehaviour {
         this.transform.localScale = Vector3.one;
     }
 	
-	private IEnumerator irator()
+	private IEnumerator pulse()
     {
         float size = minSize;
 	    while(true)

@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class PickupMagicMirror : PickupBaseBullet
 {
-    public override void onActivatedBullet(SpriteAfterTickChanger sprite, Bullet dmgColl, GameObject obj)
+    public override void onActivatedBullet(SpriteAfterTickChanger sprite, Bullet bullet, GameObject obj)
     {
         Rigidbody2D rb2d = obj.GetComponent<Rigidbody2D>();
         // Clones the bullet rotated 180° about y and sends it back with mirrored horizontal

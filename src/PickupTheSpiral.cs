@@ -29,13 +29,13 @@ public class PickupTheSpiral : PickupBaseBullet
         float px = 0f;
         float py = 0f;
         float rad = .6f;
-        float tiem = 0f;
+        float elapsed = 0f;
         while (t != null)
         {
-            px= Mathf.Cos(tiem*25)*rad;
-            py = Mathf.Sin(tiem * 25) * rad;
+            px= Mathf.Cos(elapsed*25)*rad;
+            py = Mathf.Sin(elapsed * 25) * rad;
             rad += Time.deltaTime*4;
-            tiem += Time.deltaTime;
+            elapsed += Time.deltaTime;
             // Positions only follow the player while one exists; the loop still runs otherwise.
             if (PFGameHandler.instance.player)
             {

@@ -349,7 +349,7 @@ public class PluginAnalytics : MonoBehaviour
     public static void Loadout()
     {
         var primaryName = LoadoutInfos.instance.primaryWeapon.name;
-        var secoundayName = LoadoutInfos.instance.secondaryWeapon.name;
+        var secondaryName = LoadoutInfos.instance.secondaryWeapon.name;
         var itemName = LoadoutInfos.instance.item.name;
         var perkName = LoadoutInfos.instance.perk.name;
         // The character name is found by the same ID search as in CharacterUpgrade, and stays
@@ -371,7 +371,7 @@ public class PluginAnalytics : MonoBehaviour
         }
 
         GameAnalyticsSDK.GameAnalytics.NewDesignEvent("Gameplay:Loadout:Primary:" + primaryName);
-        GameAnalyticsSDK.GameAnalytics.NewDesignEvent("Gameplay:Loadout:Secondary:" + secoundayName);
+        GameAnalyticsSDK.GameAnalytics.NewDesignEvent("Gameplay:Loadout:Secondary:" + secondaryName);
         GameAnalyticsSDK.GameAnalytics.NewDesignEvent("Gameplay:Loadout:Item:" + itemName);
         GameAnalyticsSDK.GameAnalytics.NewDesignEvent("Gameplay:Loadout:Perk:" + perkName);
         GameAnalyticsSDK.GameAnalytics.NewDesignEvent("Gameplay:Loadout:Character:" + charaName);
