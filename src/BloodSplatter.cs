@@ -21,7 +21,7 @@ public class BloodSplatter : MonoBehaviour
 		// reuse that one system and emit 25 particles.
 		if (!blood)
 		{
-			blood = (Instantiate(bloodEffect, transform.position + spawnOffset, Quaternion.identity) as GameObject).GetComponent<ParticleSystem>();
+			blood = Instantiate(bloodEffect, transform.position + spawnOffset, Quaternion.identity).GetComponent<ParticleSystem>();
 		}
 		else
 		{

@@ -233,7 +233,7 @@ public class BossMegagunMan : MonoBehaviour {
 		// Multiplying by the x scale flips the throw direction with the facing, for example scale
 		// -1 makes it throw left. The vertical part uses Abs, so it always goes upward.
 		strength *= transform.localScale.x;
-		GameObject obj = Instantiate(objectToThrow, spawnPos.position, Quaternion.identity) as GameObject;
+		GameObject obj = Instantiate(objectToThrow, spawnPos.position, Quaternion.identity);
 		Rigidbody2D rigi = obj.GetComponent<Rigidbody2D>();
 		rigi.velocity = new Vector2(strength * 1, Mathf.Abs(strength * 2));
 		rigi.AddTorque(3);
@@ -246,7 +246,7 @@ public class BossMegagunMan : MonoBehaviour {
 
 	void Shoot()
 	{
-		GameObject projectile = Instantiate(objectToShoot, muzzle.position, muzzle.rotation) as GameObject;
+		GameObject projectile = Instantiate(objectToShoot, muzzle.position, muzzle.rotation);
 
 		projectile.gameObject.layer = LayerMask.NameToLayer("BulletEnemy");
 		float factor = UnityEngine.Random.Range(-sprayValue, sprayValue);

@@ -194,7 +194,7 @@ public class BossMegarocketman : MonoBehaviour
 
 	private void dropBomb()
     {
-        GameObject obj = Instantiate(dropProjectile, projectileDropPosition.position, Quaternion.identity) as GameObject;
+        GameObject obj = Instantiate(dropProjectile, projectileDropPosition.position, Quaternion.identity);
         obj.GetComponent<Rigidbody2D>().AddTorque(200);
     }
 
@@ -210,7 +210,7 @@ public class BossMegarocketman : MonoBehaviour
 
         for (int a = 0; a < 9; a++) 
         {
-            GameObject obj = Instantiate(dropProjectile, projectileDropPosition.position, Quaternion.identity) as GameObject;
+            GameObject obj = Instantiate(dropProjectile, projectileDropPosition.position, Quaternion.identity);
             obj.GetComponent<Rigidbody2D>().AddTorque(200);
             obj.GetComponent<Rigidbody2D>().AddForce(-transform.up * 200);
             yield return new WaitForSeconds(0.2f + randTime);
@@ -219,7 +219,7 @@ public class BossMegarocketman : MonoBehaviour
 
     private void shootRocket(int strength) 
     {
-        GameObject obj = Instantiate(rocketToShoot, rocketShootPosition.position, Quaternion.identity) as GameObject;
+        GameObject obj = Instantiate(rocketToShoot, rocketShootPosition.position, Quaternion.identity);
         // Adding 3 to the vertical part gives even the weakest rocket some lift. For example,
         // strength -1 gives velocity (-1.1, 1.7).
         obj.GetComponent<Rigidbody2D>().velocity = new Vector2(strength * 1.1f, Mathf.Abs(strength * 1.3f + 3));

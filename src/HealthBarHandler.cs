@@ -28,7 +28,7 @@ public class HealthBarHandler : MonoBehaviour
 
             for (int i = 0; i < hp; i++)
             {
-                GameObject go = Instantiate(heartPrefab, this.transform, false) as GameObject;
+                GameObject go = Instantiate(heartPrefab, this.transform, false);
                 hearts[i] = go.GetComponent<HealthBarHeart>();
             }
 
@@ -53,7 +53,7 @@ public class HealthBarHandler : MonoBehaviour
 
             for (int i = 0; i < hp; i++)
             {
-                GameObject go = Instantiate(heartPrefab, this.transform, false) as GameObject;
+                GameObject go = Instantiate(heartPrefab, this.transform, false);
                 hearts[i] = go.GetComponent<HealthBarHeart>();
             }
         }

@@ -17,7 +17,7 @@ public class ItemDamage : Item
 
     public override void Use(PFCharacterMovement movementComponent)
     {
-        GameObject thrown = (GameObject) Instantiate(thrownObject, transform.position, Quaternion.identity);
+        GameObject thrown = Instantiate(thrownObject, transform.position, Quaternion.identity);
         bool player = holder.tag == "Player";
         thrown.layer = LayerMask.NameToLayer(player ? "BulletPlayer" : "BulletEnemy");
 

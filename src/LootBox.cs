@@ -52,7 +52,7 @@ public class LootBox : MonoBehaviour
 			for(int i = 0; i < amountToSpawn; i++)
 			{
 				GameObject gO = Instantiate(oSpawn.objectToSpawn,
-				                            transform.position, Quaternion.Euler(0,0,UnityEngine.Random.Range(0f,360f))) as GameObject;
+				                            transform.position, Quaternion.Euler(0,0,UnityEngine.Random.Range(0f,360f)));
 				// The int ranges give x in -2..1 and y 0 or 1 before scaling.
 				gO.GetComponent<Rigidbody2D>().AddForce(new Vector2(UnityEngine.Random.Range(-2,2),UnityEngine.Random.Range(0,2))* explosionStrength, ForceMode2D.Impulse);
 			}

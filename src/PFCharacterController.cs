@@ -102,7 +102,7 @@ public abstract class PFCharacterController : MonoBehaviour {
         if(primarySlot)
         {
             // Slots hold prefabs; the copies made here are what the character uses.
-            primaryWeapon = (Instantiate(primarySlot.gameObject, weaponAnchor.position, weaponAnchor.rotation) as GameObject).GetComponent<Weapon>();
+            primaryWeapon = Instantiate(primarySlot.gameObject, weaponAnchor.position, weaponAnchor.rotation).GetComponent<Weapon>();
             primaryWeapon.transform.parent = weaponAnchor;
             primaryWeapon.holder = this;
             if(this.tag == "Player")
@@ -144,7 +144,7 @@ public abstract class PFCharacterController : MonoBehaviour {
 
         if(secondarySlot != null)
         {
-            secondaryWeapon = (Instantiate(secondarySlot.gameObject, weaponAnchor.position, weaponAnchor.rotation) as GameObject).GetComponent<Weapon>();
+            secondaryWeapon = Instantiate(secondarySlot.gameObject, weaponAnchor.position, weaponAnchor.rotation).GetComponent<Weapon>();
             secondaryWeapon.transform.parent = weaponAnchor;
             // The secondary starts hidden; ChangeWeapon shows only the current weapon.
             secondaryWeapon.gameObject.SetActive(false);
@@ -155,7 +155,7 @@ public abstract class PFCharacterController : MonoBehaviour {
 
         if(itemSlot != null)
         {
-            item = (Instantiate(itemSlot.gameObject, weaponAnchor.position, weaponAnchor.rotation) as GameObject).GetComponent<Item>();
+            item = Instantiate(itemSlot.gameObject, weaponAnchor.position, weaponAnchor.rotation).GetComponent<Item>();
             item.transform.parent = weaponAnchor;
             item.holder = this;
             // Item and perk live under the anchor but are never drawn.
@@ -164,7 +164,7 @@ public abstract class PFCharacterController : MonoBehaviour {
 
         if(perkSlot != null)
         {
-            perk = (Instantiate(perkSlot.gameObject, weaponAnchor.position, weaponAnchor.rotation) as GameObject).GetComponent<ItemPerk>();
+            perk = Instantiate(perkSlot.gameObject, weaponAnchor.position, weaponAnchor.rotation).GetComponent<ItemPerk>();
             perk.transform.parent = weaponAnchor;
             perk.holder = this;
             // The perk takes effect at spawn, before the first weapon is equipped.

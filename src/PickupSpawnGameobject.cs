@@ -10,7 +10,7 @@ public class PickupSpawnGameobject : PickupBase {
 	public override void onActivated()
 	{
 		// position is world space, or an offset from the player when relativeToPlayer is set.
-		GameObject go = Instantiate(objectToSpawn, position, Quaternion.identity) as GameObject;
+		GameObject go = Instantiate(objectToSpawn, position, Quaternion.identity);
 		if(relativeToPlayer){
 			go.transform.position = PFGameHandler.instance.player.transform.position + position;
 		}

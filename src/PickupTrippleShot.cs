@@ -15,7 +15,7 @@ public class PickupTrippleShot : PickupBaseBullet
     {
         // Spawns two copies offset up and down by 0.4 × the bullet's x scale, each with half
         // damage, same velocity and bounces.
-        GameObject go = Instantiate(obj, obj.transform.position + new Vector3(0, obj.transform.localScale.x * 0.4f, 0), obj.transform.rotation) as GameObject;
+        GameObject go = Instantiate(obj, obj.transform.position + new Vector3(0, obj.transform.localScale.x * 0.4f, 0), obj.transform.rotation);
         Bullet b= go.GetComponent<Bullet>();
         b.setInitialVelocity(obj.GetComponent<Rigidbody2D>().velocity);
         b.timesToBounce = bullet.timesToBounce;
@@ -24,7 +24,7 @@ public class PickupTrippleShot : PickupBaseBullet
         go.GetComponent<BulletEffectHandler>().flagged = true;
         b.damage = bullet.damage / 2;
 
-        go = Instantiate(obj, obj.transform.position + new Vector3(0, -obj.transform.localScale.x * 0.4f, 0), obj.transform.rotation) as GameObject;
+        go = Instantiate(obj, obj.transform.position + new Vector3(0, -obj.transform.localScale.x * 0.4f, 0), obj.transform.rotation);
         b = go.GetComponent<Bullet>();
         b.setInitialVelocity(obj.GetComponent<Rigidbody2D>().velocity);
         b.timesToBounce = bullet.timesToBounce;

@@ -261,7 +261,7 @@ public class PluginAnalytics : MonoBehaviour
 
         foreach (GameObject char_data in characters)
         {
-           UIItemCharacter itemChar= char_data.GetComponent<UIItemCharacter>() as UIItemCharacter;
+           UIItemCharacter itemChar= char_data.GetComponent<UIItemCharacter>();
 
             if (itemChar.characterID == characterID)
             {
@@ -362,7 +362,7 @@ public class PluginAnalytics : MonoBehaviour
 
         foreach (GameObject char_data in characters)
         {
-            UIItemCharacter itemChar = char_data.GetComponent<UIItemCharacter>() as UIItemCharacter;
+            UIItemCharacter itemChar = char_data.GetComponent<UIItemCharacter>();
 
             if (itemChar.characterID == charID)
             {

@@ -26,7 +26,7 @@ public class SpawnBoxPosition : MonoBehaviour {
 			timer = 0;
 			// Crates appear within ±4 horizontally and 0..2 above this point.
 			Vector3 lethalOffset = new Vector3(Random.Range(-4f,4f),Random.Range(0f,2f),0);
-			GameObject go = Instantiate(WarehouseHandler.instance.getRandomCrate(), transform.position + lethalOffset, Quaternion.identity) as GameObject;
+			GameObject go = Instantiate(WarehouseHandler.instance.getRandomCrate(), transform.position + lethalOffset, Quaternion.identity);
 			go.GetComponent<Rigidbody2D>().AddForce(new Vector2(Random.Range(-60f,60f),50), ForceMode2D.Impulse);
 			if(!PFGameHandler.instance.powersaveMode)
 			{

@@ -134,7 +134,7 @@ public class WeaponBullet : Weapon
     public virtual void FireBullet()
     {
         // Layer is set after Instantiate, so the prefab's own layer applies until then.
-        var muzzleClone = (GameObject) Instantiate(bulletToShoot, muzzle.position, muzzle.rotation);
+        var muzzleClone = Instantiate(bulletToShoot, muzzle.position, muzzle.rotation);
 
         Bullet bullet = muzzleClone.GetComponent<Bullet>();
 

@@ -6,7 +6,7 @@ public class WeaponNadelauncher : WeaponBullet
 
     public override void FireBullet()
     {
-        var muzzleClone = (GameObject) Instantiate(bulletToShoot, muzzle.position, muzzle.rotation);
+        var muzzleClone = Instantiate(bulletToShoot, muzzle.position, muzzle.rotation);
         Explosion nade = muzzleClone.GetComponent<Explosion>();
         Bullet bullet = muzzleClone.GetComponent<Bullet>();
 

@@ -29,7 +29,7 @@ public class WeaponShotgun : WeaponBullet
             }
 
             // spawns missiles
-            var muzzleClone = (GameObject) Instantiate(bulletToShoot, vec3, muzzle.rotation);
+            var muzzleClone = Instantiate(bulletToShoot, vec3, muzzle.rotation);
             muzzleClone.gameObject.layer = holder.tag == "Player"
                 ? LayerMask.NameToLayer("BulletPlayer")
                 : LayerMask.NameToLayer("BulletEnemy");
